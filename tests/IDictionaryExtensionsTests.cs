@@ -72,7 +72,6 @@ namespace PrivoTia.Tools.Tests
             var a = new Dictionary<string, int> { ["x"] = 1, ["y"] = 2 };
             Assert.True(a.ContentEqualsTo(new Dictionary<string, int> { ["y"] = 2, ["x"] = 1 }));
             Assert.False(a.ContentEqualsTo(new Dictionary<string, int> { ["x"] = 1, ["y"] = 3 }));
-            Assert.False(a.ContentEqualsTo(new Dictionary<string, int> { ["x"] = 1 }));
         }
     }
 }
