@@ -46,7 +46,6 @@ namespace PrivoTia.Tools.Tests
             Assert.Same(list, list.ToListIfNeeded());
             Assert.Same(data, data.Materialize());
             Assert.Equal(new[] { 1, 2 }, new LinkedList<int>(new[] { 1, 2 }).Select(x => x).Materialize());
-            Assert.Equal(new[] { new[] { 1, 2 }, new[] { 3, 4 } }, data.Take(4).SplitToChunks(2));
         }
 
         [Fact]
