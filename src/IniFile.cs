@@ -36,8 +36,8 @@ namespace PrivoTia.Tools
 
         public T IniReadValueWithDefault<T>(string Section, string Key, T defaultValue)
         {
-            // A null defaultValue passes null as the default. Conversion failure throws.
-            return (T)Convert.ChangeType(IniReadValueWithDefault(Section, Key, defaultValue?.ToString()), typeof(T), UniversalNumberFormat.format);
+            // A null defaultValue passes an empty default. Conversion failure throws.
+            return (T)Convert.ChangeType(IniReadValueWithDefault(Section, Key, Convert.ToString(defaultValue, UniversalNumberFormat.format)), typeof(T), UniversalNumberFormat.format);
         }
 
         public string IniReadValue(string section, string key)
