@@ -33,6 +33,7 @@ namespace PrivoTia.Tools.Tests
             try
             {
                 Assert.Equal(2.5, m_ini.IniReadValue<double>("Main", "ratio"));
+                Assert.Equal(2.5, m_ini.IniReadValueWithDefault("Main", "missing", 2.5));
             }
             finally
             {
@@ -48,16 +49,6 @@ namespace PrivoTia.Tools.Tests
             Assert.Equal("none", m_ini.IniReadValueWithDefault("Missing", "name", "none"));
             Assert.Equal(7, m_ini.IniReadValueWithDefault("Main", "missing", 7));
             Assert.Equal(42, m_ini.IniReadValueWithDefault("Main", "count", 7));
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
-            {
-                Assert.Equal(2.5, m_ini.IniReadValueWithDefault("Main", "missing", 2.5));
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
             Assert.Equal("none", new IniFile(m_path + ".absent").IniReadValueWithDefault("Main", "name", "none"));
         }
 
