@@ -53,8 +53,7 @@ namespace PrivoTia.Tools
         public static AttributeType GetEnumValueAttribute<EnumType,AttributeType>(EnumType enumValue) where AttributeType:Attribute
         {
             //Find Attribute
-            var attrib = (AttributeType)Attribute.GetCustomAttribute(typeof(EnumType).GetField(enumValue.ToString()), typeof(AttributeType));
-           return attrib;
+            return (AttributeType)Attribute.GetCustomAttribute(typeof(EnumType).GetField(enumValue.ToString()), typeof(AttributeType));
         }
 
         public static bool ValueContainsFlag(object value, object flag)
