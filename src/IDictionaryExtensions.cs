@@ -150,8 +150,7 @@ namespace PrivoTia.Tools
             ValueT val;
             if (!dic.TryGetValue(key, out val))
             {
-                val = defaultValue;
-                val = updateFunc(val);
+                val = updateFunc(defaultValue);
                 dic.Add(key, val);
             }
             else
